@@ -1,0 +1,129 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using TMPro;
+
+/// <summary>
+/// Drives a run: the score label, cleanup, difficulty ramp and zombie spawning.
+/// </summary>
+public class Mechanics : MonoBehaviour
+{
+    public GameObject MCam;
+    public GameObject Zombies;
+    public GameObject Players;
+
+    float xpos;
+    float ypos;
+    float zskin;
+    float SpawnTimer;
+    float gxpos;
+
+    bool Dead;
+
+
+    void Start()
+    {
+        SpawnTimer = 1.8F;
+        Dead = false;
+        GameManager.Score = 0;
+        StartCoroutine(Spawns());
+    }
+
+    void FixedUpdate()
+    {
+        GameObject.Find("ScoreText").GetComponent<TextMeshProUGUI>().text = GameManager.Score.ToString("F0");
+        GameObject[] RayS = GameObject.FindGameObjectsWithTag("Platforms");
+
+        foreach (GameObject Stuff in RayS)
+        {
+            // Objects tagged Platforms that are 10 or more units behind the player are destroyed.
+            if(Stuff.GetComponent<Transform>().position.x <= GameObject.Find("Player").GetComponent<Transform>().position.x - 10)
+            {
+                Destroy(Stuff);
+            }
+        }
+
+        // Difficulty tiers by score. Below 5 the values from Start and Player.Start are kept, and
+        // nothing resets them between tiers except a new run.
+        if(GameManager.Score >= 5 && GameManager.Score < 10)
+        {
+            SpawnTimer = 1.6F;
+        }
+        else if (GameManager.Score >= 10 && GameManager.Score < 25)
+        {
+            Player.ZombieSpeed = 0.0175f;
+            SpawnTimer = 1;
+        }
+        else if (GameManager.Score >= 25 && GameManager.Score < 50)
+        {
+            Player.ZombieSpeed = 0.0205f;
+            SpawnTimer = 0.8F;
+        }
+        else if (GameManager.Score >= 50 && GameManager.Score < 100)
+        {
+            Player.ZombieSpeed = 0.035f;
+            SpawnTimer = 0.6F;
+        }
+        else if (GameManager.Score >= 100)
+        {
+            Player.ZombieSpeed = 0.04f;
+            SpawnTimer = 0.4F;
+        }
+    }
+
+    /// <summary>
+    /// Each call spawns one zombie and then restarts itself after SpawnTimer, so a new timer value
+    /// takes effect at the next spawn.
+    /// </summary>
+    IEnumerator Spawns()
+    {
+        xpos = 6.4F;
+        // rands is -1..1, which picks a lane. rands2 is 0..93 and zcount is 1..6, which picks the
+        // prefab.
+        int rands = UnityEngine.Random.Range(-1, 2);
+        int rands2 = UnityEngine.Random.Range(0, 94);
+        int zcount = UnityEngine.Random.Range(1, 7);
+        if (rands == 1)
+        {
+            ypos = 1.325F;
+        }
+        if (rands == 0)
+        {
+            ypos = 0.075F;
+        }
+        if (rands == -1)
+        {
+            ypos = -1.175F;
+        }
+        if (rands2 >= 0 && rands2 < 31)
+        {
+            zskin = 1;
+        }
+        if (rands2 >= 31 && rands2 < 61)
+        {
+            zskin = 2;
+        }
+        if (rands2 >= 61 && rands2 < 91)
+        {
+            zskin = 3;
+        }
+        if (rands2 == 91)
+        {
+            zskin = 4;
+        }
+        if (rands2 == 92)
+        {
+            zskin = 5;
+        }
+        if (rands2 == 93)
+        {
+            zskin = 6;
+        }
+        Zombies = Instantiate(Resources.Load("Prefabs/Zombie" + zcount), new Vector3(xpos, 0, 0), Quaternion.identity) as GameObject;
+        Vector3 LastSpawn = Zombies.transform.position;
+        // The zombie is moved to its lane y after spawning; Buttons matches these exact y values.
+        Zombies.transform.position = new Vector3(xpos, ypos, 10);
+        yield return new WaitForSeconds(SpawnTimer);
+        StartCoroutine(Spawns());
+    }
+}
