@@ -151,7 +151,7 @@ public class Buttons : MonoBehaviour
             else if (GameManager.SFX == true)
             {
                 GameManager.SFX = false;
-                print("sfx on");
+                print("sfx off");
             }
         }
         if(Char)
