@@ -145,9 +145,10 @@ public static class Game
         foreach (GameObject shown in Host.Objects.Where(o => o.activeInHierarchy))
         {
             string line = string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", shown.name, shown.transform.position.x, shown.transform.position.y);
-            if (shown.GetComponent<TextMeshProUGUI>())
+            TextMeshProUGUI text = shown.GetComponent<TextMeshProUGUI>();
+            if (text)
             {
-                line += " \"" + shown.GetComponent<TextMeshProUGUI>().text + "\"";
+                line += " \"" + text.text + "\"";
             }
             Image image = shown.GetComponent<Image>();
             if (image)

@@ -52,7 +52,7 @@ public class RunTests : GameTest
         zombie.transform.position = new Vector3(-1.3f, 1.325f, 10);
         Host.Wait(0.04f);
         Assert.DoesNotContain(zombie, Host.Objects);
-        Assert.Equal((1f, "1"), (GameManager.Score, GameObject.Find("ScoreText").GetComponent<TMPro.TextMeshProUGUI>().text));
+        Assert.Equal((1f, "1"), (GameManager.Score, Text("ScoreText")));
     }
 
     [Fact]

@@ -81,14 +81,11 @@ namespace UnityEngine
             Released.Clear();
             Released.UnionWith(releasing);
             releasing.Clear();
-            foreach (MonoBehaviour behaviour in Behaviours(Objects))
+            Objects.Where(o => o.activeInHierarchy).ToList().ForEach(Awake);
+            foreach (MonoBehaviour behaviour in Behaviours(Objects).Where(b => !b.started))
             {
-                Awake(behaviour.gameObject);
-                if (!behaviour.started && behaviour.gameObject.activeInHierarchy)
-                {
-                    behaviour.started = true;
-                    Send(behaviour, "Start");
-                }
+                behaviour.started = true;
+                Send(behaviour, "Start");
             }
             Broadcast("FixedUpdate");
             Collide();
@@ -112,8 +109,8 @@ namespace UnityEngine
 
         public static void Tap(GameObject target)
         {
-            Behaviours(new[] { target }).ForEach(b => Send(b, "OnMouseDown"));
-            Behaviours(new[] { target }).ForEach(b => Send(b, "OnMouseUp"));
+            Message(target, "OnMouseDown");
+            Message(target, "OnMouseUp");
         }
 
         public static void ReleaseKey(KeyCode key)
@@ -156,9 +153,14 @@ namespace UnityEngine
             Routines.Add(routine);
         }
 
-        internal static MethodInfo Method(Type type, string name)
+        /// <summary>
+        /// Calls the named method, with or without the arguments as it is written; null when the
+        /// target has no such method.
+        /// </summary>
+        internal static object Call(object target, string name, params object[] args)
         {
-            return type.GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo method = target.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+            return method?.Invoke(target, method.GetParameters().Length == 0 ? null : args);
         }
 
         internal static void Awake(GameObject created)
@@ -194,24 +196,27 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Calls the message on every active behaviour that has it, with or without its parameter
-        /// as the method is written.
+        /// Calls the message on every active behaviour that has it.
         /// </summary>
         static void Broadcast(string message, params object[] args)
         {
             Behaviours(Objects).ForEach(b => Send(b, message, args));
         }
 
+        static void Message(GameObject target, string message, params object[] args)
+        {
+            Behaviours(new[] { target }).ForEach(b => Send(b, message, args));
+        }
+
         static void Send(MonoBehaviour behaviour, string message, params object[] args)
         {
-            MethodInfo method = Method(behaviour.GetType(), message);
-            if (method == null || !behaviour.gameObject.activeInHierarchy)
+            if (!behaviour.gameObject.activeInHierarchy)
             {
                 return;
             }
             try
             {
-                method.Invoke(behaviour, method.GetParameters().Length == 0 ? null : args);
+                Call(behaviour, message, args);
             }
             catch (TargetInvocationException e)
             {
@@ -224,21 +229,20 @@ namespace UnityEngine
         /// </summary>
         static void Collide()
         {
-            List<GameObject> boxed = Objects.Where(o => o.activeInHierarchy && o.GetComponent<BoxCollider2D>() != null).ToList();
+            List<BoxCollider2D> boxes = Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<BoxCollider2D>()).Where(b => b != null).ToList();
             HashSet<(GameObject, GameObject)> overlapping = new HashSet<(GameObject, GameObject)>();
-            for (int i = 0; i < boxed.Count; i++)
+            for (int i = 0; i < boxes.Count; i++)
             {
-                for (int j = i + 1; j < boxed.Count; j++)
+                for (int j = i + 1; j < boxes.Count; j++)
                 {
-                    GameObject a = boxed[i], b = boxed[j];
-                    Vector2 sa = a.GetComponent<BoxCollider2D>().size, sb = b.GetComponent<BoxCollider2D>().size;
-                    if (Math.Abs(a.transform.position.x - b.transform.position.x) * 2 < sa.x + sb.x && Math.Abs(a.transform.position.y - b.transform.position.y) * 2 < sa.y + sb.y)
+                    GameObject a = boxes[i].gameObject, b = boxes[j].gameObject;
+                    if (Math.Abs(a.transform.position.x - b.transform.position.x) * 2 < boxes[i].size.x + boxes[j].size.x && Math.Abs(a.transform.position.y - b.transform.position.y) * 2 < boxes[i].size.y + boxes[j].size.y)
                     {
                         overlapping.Add((a, b));
                         if (!touching.Contains((a, b)))
                         {
-                            Behaviours(new[] { a }).ForEach(m => Send(m, "OnCollisionEnter2D", new Collision2D { gameObject = b }));
-                            Behaviours(new[] { b }).ForEach(m => Send(m, "OnCollisionEnter2D", new Collision2D { gameObject = a }));
+                            Message(a, "OnCollisionEnter2D", new Collision2D { gameObject = b });
+                            Message(b, "OnCollisionEnter2D", new Collision2D { gameObject = a });
                         }
                     }
                 }

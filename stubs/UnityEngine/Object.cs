@@ -147,8 +147,7 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName, object value)
         {
-            MethodInfo method = Host.Method(GetType(), methodName);
-            StartCoroutine((IEnumerator)method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value }));
+            StartCoroutine((IEnumerator)Host.Call(this, methodName, value));
         }
 
         public void StopAllCoroutines()
