@@ -121,13 +121,13 @@ public class Buttons : MonoBehaviour
             SceneManager.LoadScene("Level");
         }
         // Reset restores skin 1 and reloads the menu. Because GameManager persists, its Awake does
-        // not run again on the reload, so nothing re-adds skin 1 to the cleared list at that
-        // point.
+        // not run again on the reload, so skin 1 is owned again here as on a fresh save.
         if (DeleteButton)
         {
             GameManager.CharacterSelected = 1;
             GameObject.Find("GameManager").GetComponent<GameManager>().ResetData();
             SaveFiles.sf.UnlockedSkins.Clear();
+            SaveFiles.sf.UnlockedSkins.Add(1);
             SceneManager.LoadScene("Main Menu");
         }
         if (MusicButton)

@@ -193,9 +193,9 @@ public class GameManager : MonoBehaviour
     public static void OpenBox()
     {
         Lootboxes--;
-        // The int overload of Range excludes the upper bound, so ids 1..19 can be rolled. A
-        // duplicate still spends the box.
-        float Opener = UnityEngine.Random.Range(1,20);
+        // The int overload of Range excludes the upper bound, so ids 1..10, the ten skins, can be
+        // rolled. A duplicate still spends the box.
+        float Opener = UnityEngine.Random.Range(1,11);
         if (UnlockedSkins.Contains(Opener))
         {
             print("Duplicate Skin");

@@ -78,8 +78,8 @@ public class Mechanics : MonoBehaviour
     IEnumerator Spawns()
     {
         xpos = 6.4F;
-        // rands is -1..1, which picks a lane. rands2 is 0..93 and zcount is 1..6, which picks the
-        // prefab.
+        // rands is -1..1, which picks a lane. rands2 is 0..93, which picks the prefab by weight:
+        // 1 to 3 often, 4 to 6 rarely.
         int rands = UnityEngine.Random.Range(-1, 2);
         int rands2 = UnityEngine.Random.Range(0, 94);
         int zcount = UnityEngine.Random.Range(1, 7);
@@ -119,7 +119,7 @@ public class Mechanics : MonoBehaviour
         {
             zskin = 6;
         }
-        Zombies = Instantiate(Resources.Load("Prefabs/Zombie" + zcount), new Vector3(xpos, 0, 0), Quaternion.identity) as GameObject;
+        Zombies = Instantiate(Resources.Load("Prefabs/Zombie" + zskin), new Vector3(xpos, 0, 0), Quaternion.identity) as GameObject;
         Vector3 LastSpawn = Zombies.transform.position;
         // The zombie is moved to its lane y after spawning; Buttons matches these exact y values.
         Zombies.transform.position = new Vector3(xpos, ypos, 10);

@@ -83,7 +83,7 @@ public class Player : MonoBehaviour
         }
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (Anims.GetFloat("SkinSelected") != GameManager.CharacterSelected)
         {
@@ -133,6 +133,7 @@ public class Player : MonoBehaviour
                 this.gameObject.GetComponent<Transform>().position = new Vector3(this.gameObject.transform.position.x - ZombieSpeed, this.gameObject.transform.position.y, 10);
                 yield return new WaitForSeconds(0.01f);
                 StartCoroutine(Movement());
+                yield break;
             }
         }
 

@@ -131,14 +131,17 @@ public class MenuTests : GameTest
         Tap("LootButton");
         Tap("OpenButton");
         Assert.Equal(0, GameManager.Lootboxes);
-        Assert.InRange(Assert.Single(GameManager.UnlockedSkins), 1, 19);
-        GameManager.UnlockedSkins.AddRange(Enumerable.Range(1, 19).Select(s => (float)s).Except(GameManager.UnlockedSkins).ToList());
-        GameManager.Lootboxes = 1;
-        Tap("OpenButton");
-        Tap("OpenButton");
+        Assert.InRange(Assert.Single(GameManager.UnlockedSkins), 1, 10);
+        GameManager.UnlockedSkins.AddRange(Enumerable.Range(1, 10).Select(s => (float)s).Except(GameManager.UnlockedSkins).ToList());
+        // Only the ten skins exist, so with all of them owned every box is a duplicate.
+        GameManager.Lootboxes = 20;
+        for (int i = 0; i < 21; i++)
+        {
+            Tap("OpenButton");
+        }
         Assert.Equal(0, GameManager.Lootboxes);
-        Assert.Equal(19, GameManager.UnlockedSkins.Count);
-        Assert.Single(Output.ToString().Split('\n'), "Duplicate Skin");
+        Assert.Equal(10, GameManager.UnlockedSkins.Count);
+        Assert.Equal(20, Output.ToString().Split('\n').Count(l => l == "Duplicate Skin"));
     }
 
     [Fact]
@@ -208,7 +211,9 @@ public class MenuTests : GameTest
         Host.Frame();
         Assert.Equal("Main Menu", Scene);
         Assert.Equal(new float[] { 1, 0, 0, 0, 0, 0, 1 }, new[] { GameManager.Level, GameManager.Currency, GameManager.Lootboxes, GameManager.XP, GameManager.BestScore, GameManager.TotalScore, GameManager.CharacterSelected });
-        Assert.Empty(GameManager.UnlockedSkins);
+        Assert.Equal(new List<float> { 1 }, GameManager.UnlockedSkins);
+        Host.Frame();
+        Assert.Equal("EQUIPPED", Text("BuyButton"));
         Assert.Contains("\"level\":1,\"lootboxes\":0,\"totalxp\":0,\"currency\":0", File.ReadAllText(SaveFile));
     }
 

@@ -49,6 +49,12 @@ public class RunTests : GameTest
         Host.Wait(1.8f);
         Assert.True(zombie.transform.position.x < x);
         Assert.Equal(2, Zombies().Count);
+        // Past x -0.2 one movement chain steps 0.0075 a frame.
+        zombie.transform.position = new Vector3(-0.19f, 1.325f, 10);
+        Host.Wait(0.1f);
+        x = zombie.transform.position.x;
+        Host.Frame();
+        Assert.Equal(0.0075f, x - zombie.transform.position.x, 4);
         zombie.transform.position = new Vector3(-1.3f, 1.325f, 10);
         Host.Wait(0.04f);
         Assert.DoesNotContain(zombie, Host.Objects);
