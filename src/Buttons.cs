@@ -158,11 +158,11 @@ public class Buttons : MonoBehaviour
         {
             // Character tiles must be named by their skin id, such as "3"; float.Parse throws on
             // any other name.
-            float LangLang = float.Parse(this.gameObject.name);
+            float SkinId = float.Parse(this.gameObject.name);
             // Skin 1 is always selectable even if it is absent from the list.
-            if (GameManager.UnlockedSkins.Contains(LangLang) || LangLang == 1)
+            if (GameManager.UnlockedSkins.Contains(SkinId) || SkinId == 1)
             {
-                GameManager.CharacterSelected = LangLang;
+                GameManager.CharacterSelected = SkinId;
             }
         }
         if (OpenButton && GameManager.Lootboxes > 0)
@@ -283,36 +283,36 @@ public class Buttons : MonoBehaviour
         if (this.gameObject.name == "SpacemanBig")
         {
             Sprite[] SpritesLoaded = Resources.LoadAll<Sprite>("Sprites/Players");
-            Image SpriteRend = this.gameObject.GetComponent<Image>();
+            Image TileImage = this.gameObject.GetComponent<Image>();
             // The Players sheet is indexed by the one-based skin id directly, unlike the
             // ZombieBeltsSurvivors sheet.
             this.gameObject.GetComponent<Image>().sprite = SpritesLoaded[(int)GameManager.CharacterSelected];
         }
         if(Char)
         {
-            float LangLang = float.Parse(this.gameObject.name);
+            float SkinId = float.Parse(this.gameObject.name);
             Sprite[] SpritesLoaded = Resources.LoadAll<Sprite>("Sprites/Players");
-            Image SpriteRend = this.gameObject.GetComponent<Image>();
+            Image TileImage = this.gameObject.GetComponent<Image>();
             // Alpha 0.5 marks the selected tile. It is reset to 1 once the tile is no longer the
             // selection.
-            if (SpriteRend.color.a == 0.5f && GameManager.CharacterSelected.ToString() != this.gameObject.name)
+            if (TileImage.color.a == 0.5f && GameManager.CharacterSelected.ToString() != this.gameObject.name)
             {
-                SpriteRend.color = new Color(SpriteRend.color.r, SpriteRend.color.g, SpriteRend.color.b, 1);
+                TileImage.color = new Color(TileImage.color.r, TileImage.color.g, TileImage.color.b, 1);
             }
-            if (GameManager.UnlockedSkins.Contains(LangLang))
+            if (GameManager.UnlockedSkins.Contains(SkinId))
             {
-                this.gameObject.GetComponent<Image>().sprite = SpritesLoaded[(int)LangLang];
+                this.gameObject.GetComponent<Image>().sprite = SpritesLoaded[(int)SkinId];
             }
-            if(!GameManager.UnlockedSkins.Contains(LangLang) && LangLang != 1)
+            if(!GameManager.UnlockedSkins.Contains(SkinId) && SkinId != 1)
             {
                 // Sprite 22 stands in for a locked skin; skin 1 is never shown as locked.
                 this.gameObject.GetComponent<Image>().sprite = SpritesLoaded[22];
             }
             if(GameManager.CharacterSelected.ToString() == this.gameObject.name)
             {
-                if (SpriteRend.color.a != 0.5f)
+                if (TileImage.color.a != 0.5f)
                 {
-                    SpriteRend.color = new Color(SpriteRend.color.r, SpriteRend.color.g, SpriteRend.color.b, 0.5f);
+                    TileImage.color = new Color(TileImage.color.r, TileImage.color.g, TileImage.color.b, 0.5f);
                 }
             }
         }

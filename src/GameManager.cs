@@ -195,8 +195,8 @@ public class GameManager : MonoBehaviour
         Lootboxes--;
         // The int overload of Range excludes the upper bound, so ids 1..10, the ten skins, can be
         // rolled. A duplicate still spends the box.
-        float Opener = UnityEngine.Random.Range(1,11);
-        if (UnlockedSkins.Contains(Opener))
+        float RolledSkin = UnityEngine.Random.Range(1,11);
+        if (UnlockedSkins.Contains(RolledSkin))
         {
             print("Duplicate Skin");
         }
@@ -204,8 +204,8 @@ public class GameManager : MonoBehaviour
         {
             // The id is added to the save list, which is the same object as UnlockedSkins after
             // Awake or a save sync.
-            SaveFiles.sf.UnlockedSkins.Add(Opener);
-            print(Opener + " added");
+            SaveFiles.sf.UnlockedSkins.Add(RolledSkin);
+            print(RolledSkin + " added");
             print(UnlockedSkins);
         }
     }

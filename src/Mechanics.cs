@@ -32,14 +32,14 @@ public class Mechanics : MonoBehaviour
     void FixedUpdate()
     {
         GameObject.Find("ScoreText").GetComponent<TextMeshProUGUI>().text = GameManager.Score.ToString("F0");
-        GameObject[] RayS = GameObject.FindGameObjectsWithTag("Platforms");
+        GameObject[] Platforms = GameObject.FindGameObjectsWithTag("Platforms");
 
-        foreach (GameObject Stuff in RayS)
+        foreach (GameObject Platform in Platforms)
         {
             // Objects tagged Platforms that are 10 or more units behind the player are destroyed.
-            if(Stuff.GetComponent<Transform>().position.x <= GameObject.Find("Player").GetComponent<Transform>().position.x - 10)
+            if(Platform.GetComponent<Transform>().position.x <= GameObject.Find("Player").GetComponent<Transform>().position.x - 10)
             {
-                Destroy(Stuff);
+                Destroy(Platform);
             }
         }
 
@@ -78,44 +78,44 @@ public class Mechanics : MonoBehaviour
     IEnumerator Spawns()
     {
         xpos = 6.4F;
-        // rands is -1..1, which picks a lane. rands2 is 0..93, which picks the prefab by weight:
-        // 1 to 3 often, 4 to 6 rarely.
-        int rands = UnityEngine.Random.Range(-1, 2);
-        int rands2 = UnityEngine.Random.Range(0, 94);
+        // laneRoll is -1..1, which picks a lane. skinRoll is 0..93, which picks the prefab by
+        // weight: 1 to 3 often, 4 to 6 rarely.
+        int laneRoll = UnityEngine.Random.Range(-1, 2);
+        int skinRoll = UnityEngine.Random.Range(0, 94);
         int zcount = UnityEngine.Random.Range(1, 7);
-        if (rands == 1)
+        if (laneRoll == 1)
         {
             ypos = 1.325F;
         }
-        if (rands == 0)
+        if (laneRoll == 0)
         {
             ypos = 0.075F;
         }
-        if (rands == -1)
+        if (laneRoll == -1)
         {
             ypos = -1.175F;
         }
-        if (rands2 >= 0 && rands2 < 31)
+        if (skinRoll >= 0 && skinRoll < 31)
         {
             zskin = 1;
         }
-        if (rands2 >= 31 && rands2 < 61)
+        if (skinRoll >= 31 && skinRoll < 61)
         {
             zskin = 2;
         }
-        if (rands2 >= 61 && rands2 < 91)
+        if (skinRoll >= 61 && skinRoll < 91)
         {
             zskin = 3;
         }
-        if (rands2 == 91)
+        if (skinRoll == 91)
         {
             zskin = 4;
         }
-        if (rands2 == 92)
+        if (skinRoll == 92)
         {
             zskin = 5;
         }
-        if (rands2 == 93)
+        if (skinRoll == 93)
         {
             zskin = 6;
         }

@@ -7,37 +7,37 @@ using UnityEngine.UI;
 /// </summary>
 public class Preloader : MonoBehaviour
 {
-    float i;
-    float anims;
+    float progress;
+    float alpha;
     private void Awake()
     {
         Screen.SetResolution(1136, 640, true);
     }
     private void Start()
     {
-        i = 0;
+        progress = 0;
     }
     private void FixedUpdate()
     {
-        if(i < 1)
+        if(progress < 1)
         {
-            this.gameObject.GetComponent<Image>().color = new Color(1, 1, 1, i);
-            anims = 1;
+            this.gameObject.GetComponent<Image>().color = new Color(1, 1, 1, progress);
+            alpha = 1;
         }
-        if(i < 2)
+        if(progress < 2)
         {
-            i += 0.05f;
+            progress += 0.05f;
         }
-        if(i > 2)
+        if(progress > 2)
         {
-            anims -= 0.1f;
-            this.gameObject.GetComponent<Image>().color = new Color(1, 1, 1, anims);
+            alpha -= 0.1f;
+            this.gameObject.GetComponent<Image>().color = new Color(1, 1, 1, alpha);
         }
-        if(i > 2 && anims <= 0)
+        if(progress > 2 && alpha <= 0)
         {
             SceneManager.LoadScene("Main Menu");
-            // Setting i back below 2 stops further loads while the scene changes.
-            i = 1;
+            // Setting progress back below 2 stops further loads while the scene changes.
+            progress = 1;
         }
     }
 }
