@@ -283,7 +283,6 @@ public class Buttons : MonoBehaviour
         if (this.gameObject.name == "SpacemanBig")
         {
             Sprite[] SpritesLoaded = Resources.LoadAll<Sprite>("Sprites/Players");
-            Image TileImage = this.gameObject.GetComponent<Image>();
             // The Players sheet is indexed by the one-based skin id directly, unlike the
             // ZombieBeltsSurvivors sheet.
             this.gameObject.GetComponent<Image>().sprite = SpritesLoaded[(int)GameManager.CharacterSelected];

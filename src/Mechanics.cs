@@ -82,7 +82,6 @@ public class Mechanics : MonoBehaviour
         // weight: 1 to 3 often, 4 to 6 rarely.
         int laneRoll = UnityEngine.Random.Range(-1, 2);
         int skinRoll = UnityEngine.Random.Range(0, 94);
-        int zcount = UnityEngine.Random.Range(1, 7);
         if (laneRoll == 1)
         {
             ypos = 1.325F;
@@ -120,7 +119,6 @@ public class Mechanics : MonoBehaviour
             zskin = 6;
         }
         Zombies = Instantiate(Resources.Load("Prefabs/Zombie" + zskin), new Vector3(xpos, 0, 0), Quaternion.identity) as GameObject;
-        Vector3 LastSpawn = Zombies.transform.position;
         // The zombie is moved to its lane y after spawning; Buttons matches these exact y values.
         Zombies.transform.position = new Vector3(xpos, ypos, 10);
         yield return new WaitForSeconds(SpawnTimer);
